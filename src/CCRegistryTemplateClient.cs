@@ -1084,7 +1084,7 @@ namespace CALBEREL.Atlas.ClientConfig
         private bool m_TeamDeskWrapUpActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskWrapUpKey)]
-        private int m_TeamDeskWrapUpKey = 95;
+        private int m_TeamDeskWrapUpKey = 96; //Keys.Numpad8
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskWrapUpModifiers)]
         private int m_TeamDeskWrapUpModifiers = 0; //SHIFT ALT CTRL

@@ -197,10 +197,10 @@ namespace CALBEREL.Atlas.ClientConfig
                 return;
             }
             // Only the two archive flags are taken in, and each falls back to its current value
-            // when the key is absent. The lookup keys have neither the "im/" prefix nor the
-            // "Archive/" path, so they differ from the keys that CopyToClientConfig writes.
-            ArchiveFinishedChats = a_configuration.GetBool("ArchiveFinishedChats", ArchiveFinishedChats);
-            ArchiveGroupChatsOnly = a_configuration.GetBool("ArchiveGroupChatsOnly", ArchiveGroupChatsOnly);
+            // when the key is absent. The lookup keys are those that CopyToClientConfig writes,
+            // without the "im/" prefix.
+            ArchiveFinishedChats = a_configuration.GetBool(Constants.ArchiveFinishedChats, ArchiveFinishedChats);
+            ArchiveGroupChatsOnly = a_configuration.GetBool(Constants.ArchiveGroupChatsOnly, ArchiveGroupChatsOnly);
         }
     }
 }
