@@ -9,13 +9,12 @@ namespace CALBEREL.Atlas.Registry
     [AttributeUsage(AttributeTargets.Class)]
     public class ATRegistrySetAttribute : Attribute
     {
+        /// <summary>The set's name is the server's to look it up by; the stand-in needs only its path.</summary>
         public ATRegistrySetAttribute(string a_name, string a_path)
         {
-            Name = a_name;
             Path = a_path;
         }
 
-        public string Name { get; }
         public string Path { get; }
     }
 
@@ -27,14 +26,13 @@ namespace CALBEREL.Atlas.Registry
         {
         }
 
+        /// <summary>The stand-in keeps one store for all departments.</summary>
         public ATRegistryUnitAttribute(string a_key, ATRegistryDepartments.Department a_department)
         {
             Key = a_key;
-            Department = a_department;
         }
 
         public string Key { get; }
-        public ATRegistryDepartments.Department Department { get; }
 
         /// <summary>Set by the administration only; the store keeps it like any other unit.</summary>
         public bool ReadOnly { get; set; }
