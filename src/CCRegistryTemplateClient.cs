@@ -988,7 +988,7 @@ namespace CALBEREL.Atlas.ClientConfig
         private bool m_Addressbooks = true;
         
         [ATRegistryUnit(CTeamview.Constants.Active)]
-        private bool m_Active = true;
+        private bool m_Active = false;
 
         [ATRegistryUnit(CHotkeys.Constants.BringToFrontActive)]
         private bool m_BringToFrontActive = true;

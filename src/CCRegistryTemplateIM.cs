@@ -198,9 +198,9 @@ namespace CALBEREL.Atlas.ClientConfig
             }
             // Only the two archive flags are taken in, and each falls back to its current value
             // when the key is absent. The lookup keys are those that CopyToClientConfig writes,
-            // without the "im/" prefix.
-            ArchiveFinishedChats = a_configuration.GetBool(Constants.ArchiveFinishedChats, ArchiveFinishedChats);
-            ArchiveGroupChatsOnly = a_configuration.GetBool(Constants.ArchiveGroupChatsOnly, ArchiveGroupChatsOnly);
+            // with the "im/" prefix or else without it.
+            ArchiveFinishedChats = a_configuration.GetBool("im/" + Constants.ArchiveFinishedChats, a_configuration.GetBool(Constants.ArchiveFinishedChats, ArchiveFinishedChats));
+            ArchiveGroupChatsOnly = a_configuration.GetBool("im/" + Constants.ArchiveGroupChatsOnly, a_configuration.GetBool(Constants.ArchiveGroupChatsOnly, ArchiveGroupChatsOnly));
         }
     }
 }

@@ -345,8 +345,9 @@ namespace CALBEREL.Atlas.ClientConfig
             {
                 return;
             }
-            // Lookups use the unprefixed keys, and a missing key keeps the current value.
-            ArchiveJournalInterval = a_configuration.GetInt(Constants.ArchiveJournalInterval, ArchiveJournalInterval);
+            // Lookups take the "tt/" keys that CopyToClientConfig writes, else the unprefixed keys,
+            // and a missing key keeps the current value.
+            ArchiveJournalInterval = a_configuration.GetInt("tt/" + Constants.ArchiveJournalInterval, a_configuration.GetInt(Constants.ArchiveJournalInterval, ArchiveJournalInterval));
             // The interval is clamped to 0 through 30 days. For example, -5 becomes 0 and 45
             // becomes 30.
             if (ArchiveJournalInterval < 0)
@@ -359,9 +360,9 @@ namespace CALBEREL.Atlas.ClientConfig
             }
             // Only the user-editable notification flags and the interval are accepted; all other
             // settings ignore client input.
-            NotificationEMail = a_configuration.GetBool(Constants.NotificationEMail, NotificationEMail);
-            NotificationDeactivatedForInternalCalls = a_configuration.GetBool(Constants.NotificationDeactivatedForInternalCalls, NotificationDeactivatedForInternalCalls);
-            NotificationDeactivatedForPickedUpCalls = a_configuration.GetBool(Constants.NotificationDeactivatedForPickedUpCalls, NotificationDeactivatedForPickedUpCalls);
+            NotificationEMail = a_configuration.GetBool("tt/" + Constants.NotificationEMail, a_configuration.GetBool(Constants.NotificationEMail, NotificationEMail));
+            NotificationDeactivatedForInternalCalls = a_configuration.GetBool("tt/" + Constants.NotificationDeactivatedForInternalCalls, a_configuration.GetBool(Constants.NotificationDeactivatedForInternalCalls, NotificationDeactivatedForInternalCalls));
+            NotificationDeactivatedForPickedUpCalls = a_configuration.GetBool("tt/" + Constants.NotificationDeactivatedForPickedUpCalls, a_configuration.GetBool(Constants.NotificationDeactivatedForPickedUpCalls, NotificationDeactivatedForPickedUpCalls));
         }
     }
 }

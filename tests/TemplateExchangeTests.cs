@@ -100,6 +100,23 @@ namespace CALBEREL.Atlas.ClientConfig.Tests
             Assert.False(imported.ArchiveFinishedChats);
         }
 
+        [Fact]
+        public void TelephonyAndIMTemplates_Import_TakeBackTheirPrefixedExport()
+        {
+            var config = new Dictionary<string, string>();
+            new CCRegistryTemplateTelephony { ArchiveJournalInterval = 12, NotificationEMail = true, NotificationDeactivatedForInternalCalls = false }.CopyToClientConfig(config);
+            new CCRegistryTemplateIM { ArchiveFinishedChats = false }.CopyToClientConfig(config);
+
+            var telephony = new CCRegistryTemplateTelephony();
+            telephony.CopyFromClientConfig(config);
+            Assert.Equal(12, telephony.ArchiveJournalInterval);
+            Assert.True(telephony.NotificationEMail);
+            Assert.False(telephony.NotificationDeactivatedForInternalCalls);
+            var im = new CCRegistryTemplateIM();
+            im.CopyFromClientConfig(config);
+            Assert.False(im.ArchiveFinishedChats);
+        }
+
         [Theory]
         [InlineData("-5", 0)]
         [InlineData("45", 30)]
