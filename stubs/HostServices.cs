@@ -34,7 +34,7 @@ namespace CALBEREL.Atlas.User
 
 namespace CALBEREL.Atlas.License
 {
-    /// <summary>The server's licence service. Like every licence-server stand-in here it always refuses: no features.</summary>
+    /// <summary>The server's licence service. It always refuses: no features.</summary>
     public class ATLicenseService
     {
         public List<ATFeature> GetFeatures(ATGuid a_userGuid, User.ATUserIncludeFlag a_userIncludeFlag)

@@ -27,12 +27,10 @@ namespace CALBEREL.Atlas.Settings
         {
         }
 
+        /// <summary>The flag is the server's; the stand-in stores every unit alike.</summary>
         public ATUserSettingsUnitAttribute(bool a_flag)
         {
-            Flag = a_flag;
         }
-
-        public bool Flag { get; }
     }
 
     public class ATUserSettings
