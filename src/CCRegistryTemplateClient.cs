@@ -3,6 +3,7 @@ using CALBEREL.Atlas.Threading;
 using CALBEREL.Atlas.Visualization;
 using System;
 using System.Collections.Generic;
+using System.Windows.Input;
 
 namespace CALBEREL.Atlas.ClientConfig
 {
@@ -646,44 +647,44 @@ namespace CALBEREL.Atlas.ClientConfig
             #region CTOR
 
             /// <summary>
-            /// Key and modifier codes are kept as plain ints and passed through unchanged to the
-            /// store and to the client configuration.
+            /// Key and modifier codes are the values of Key and ModifierKeys, kept as plain ints and
+            /// passed through unchanged to the store and to the client configuration.
             /// </summary>
             internal CHotkeys()
             {
                 this.BringToFrontActive = true;
-                this.BringToFrontKey = 100; //Keys.FromScanCode(100)
-                this.BringToFrontModifiers = 0; //SHIFT ALT CTRL
+                this.BringToFrontKey = (int)Key.F11;
+                this.BringToFrontModifiers = (int)ModifierKeys.None;
                 this.DialSearchActive = true;
-                this.DialSearchKey = 101; //Keys.FromScanCode(101)
-                this.DialSearchModifiers = 1; //SHIFT ALT CTRL
+                this.DialSearchKey = (int)Key.F12;
+                this.DialSearchModifiers = (int)ModifierKeys.Alt;
                 this.HangupActive = false;
-                this.HangupKey = 101; //Keys.FromScanCode(101)
-                this.HangupModifiers = 1; //SHIFT ALT CTRL
+                this.HangupKey = (int)Key.F12;
+                this.HangupModifiers = (int)ModifierKeys.Alt;
                 this.PickupActive = false;
-                this.PickupKey = 101; //Keys.FromScanCode(101)
-                this.PickupModifiers = 1; //SHIFT ALT CTRL
+                this.PickupKey = (int)Key.F12;
+                this.PickupModifiers = (int)ModifierKeys.Alt;
                 this.HoldCallActive = false;
-                this.HoldCallKey = 101; //Keys.FromScanCode(101)
-                this.HoldCallModifiers = 1; //SHIFT ALT CTRL
+                this.HoldCallKey = (int)Key.F12;
+                this.HoldCallModifiers = (int)ModifierKeys.Alt;
                 this.BlindTransferActive = false;
-                this.BlindTransferKey = 101; //Keys.FromScanCode(101)
-                this.BlindTransferModifiers = 1; //SHIFT ALT CTRL
+                this.BlindTransferKey = (int)Key.F12;
+                this.BlindTransferModifiers = (int)ModifierKeys.Alt;
                 this.ConsultationActive = false;
-                this.ConsultationKey = 101; //Keys.FromScanCode(101)
-                this.ConsultationModifiers = 1; //SHIFT ALT CTRL
+                this.ConsultationKey = (int)Key.F12;
+                this.ConsultationModifiers = (int)ModifierKeys.Alt;
                 this.ConsultationConferenceActive = false;
-                this.ConsultationConferenceKey = 101; //Keys.FromScanCode(101)
-                this.ConsultationConferenceModifiers = 1; //SHIFT ALT CTRL
+                this.ConsultationConferenceKey = (int)Key.F12;
+                this.ConsultationConferenceModifiers = (int)ModifierKeys.Alt;
                 this.ShiftNavigationItemsActive = false;
-                this.ShiftNavigationItemsKey = 101; //Keys.FromScanCode(101)
-                this.ShiftNavigationItemsModifiers = 1; //SHIFT ALT CTRL
+                this.ShiftNavigationItemsKey = (int)Key.F12;
+                this.ShiftNavigationItemsModifiers = (int)ModifierKeys.Alt;
                 this.TeamDeskAvailableNotAvailableActive = false;
-                this.TeamDeskAvailableNotAvailableKey = 95; //Keys.NumPad5
-                this.TeamDeskAvailableNotAvailableModifiers = 0; //SHIFT ALT CTRL
+                this.TeamDeskAvailableNotAvailableKey = (int)Key.F6;
+                this.TeamDeskAvailableNotAvailableModifiers = (int)ModifierKeys.None;
                 this.TeamDeskWrapUpActive = false;
-                this.TeamDeskWrapUpKey = 96; //Keys.Numpad8
-                this.TeamDeskWrapUpModifiers = 0; //SHIFT ALT CTRL
+                this.TeamDeskWrapUpKey = (int)Key.F7;
+                this.TeamDeskWrapUpModifiers = (int)ModifierKeys.None;
             }
 
             #endregion
@@ -994,100 +995,100 @@ namespace CALBEREL.Atlas.ClientConfig
         private bool m_BringToFrontActive = true;
 
         [ATRegistryUnit(CHotkeys.Constants.BringToFrontKey)]
-        private int m_BringToFrontKey = 100; //Keys.FromScanCode(100)
+        private int m_BringToFrontKey = (int)Key.F11;
 
         [ATRegistryUnit(CHotkeys.Constants.BringToFrontModifiers)]
-        private int m_BringToFrontModifiers = 0;  //SHIFT ALT CTRL
+        private int m_BringToFrontModifiers = (int)ModifierKeys.None;
 
         [ATRegistryUnit(CHotkeys.Constants.DialSearchActive)]
         private bool m_DialSearchActive = true;
 
         [ATRegistryUnit(CHotkeys.Constants.DialSearchKey)]
-        private int m_DialSearchKey = 101; //Keys.FromScanCode(101)
+        private int m_DialSearchKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.DialSearchModifiers)]
-        private int m_DialSearchModifiers = 1; //SHIFT ALT CTRL
+        private int m_DialSearchModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.HangupActive)]
         private bool m_HangupActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.HangupKey)]
-        private int m_HangupKey = 101; //Keys.FromScanCode(101)
+        private int m_HangupKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.HangupModifiers)]
-        private int m_HangupModifiers = 1; //SHIFT ALT CTRL
+        private int m_HangupModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.PickupActive)]
         private bool m_PickupActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.PickupKey)]
-        private int m_PickupKey = 101; //Keys.FromScanCode(101)
+        private int m_PickupKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.PickupModifiers)]
-        private int m_PickupModifiers = 1; //SHIFT ALT CTRL
+        private int m_PickupModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.HoldCallActive)]
         private bool m_HoldCallActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.HoldCallKey)]
-        private int m_HoldCallKey = 101; //Keys.FromScanCode(101)
+        private int m_HoldCallKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.HoldCallModifiers)]
-        private int m_HoldCallModifiers = 1; //SHIFT ALT CTRL
+        private int m_HoldCallModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.BlindTransferActive)]
         private bool m_BlindTransferActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.BlindTransferKey)]
-        private int m_BlindTransferKey = 101; //Keys.FromScanCode(101)
+        private int m_BlindTransferKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.BlindTransferModifiers)]
-        private int m_BlindTransferModifiers = 1; //SHIFT ALT CTRL
+        private int m_BlindTransferModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.ConsultationActive)]
         private bool m_ConsultationActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.ConsultationKey)]
-        private int m_ConsultationKey = 101; //Keys.FromScanCode(101)
+        private int m_ConsultationKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.ConsultationModifiers)]
-        private int m_ConsultationModifiers = 1; //SHIFT ALT CTRL
+        private int m_ConsultationModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.ConsultationConferenceActive)]
         private bool m_ConsultationConferenceActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.ConsultationConferenceKey)]
-        private int m_ConsultationConferenceKey = 101; //Keys.FromScanCode(101)
+        private int m_ConsultationConferenceKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.ConsultationConferenceModifiers)]
-        private int m_ConsultationConferenceModifiers = 1; //SHIFT ALT CTRL
+        private int m_ConsultationConferenceModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.ShiftNavigationItemsActive)]
         private bool m_ShiftNavigationItemsActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.ShiftNavigationItemsKey)]
-        private int m_ShiftNavigationItemsKey = 101; //Keys.FromScanCode(101)
+        private int m_ShiftNavigationItemsKey = (int)Key.F12;
 
         [ATRegistryUnit(CHotkeys.Constants.ShiftNavigationItemsModifiers)]
-        private int m_ShiftNavigationItemsModifiers = 1; //SHIFT ALT CTRL
+        private int m_ShiftNavigationItemsModifiers = (int)ModifierKeys.Alt;
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskAvailableNotAvailableActive)]
         private bool m_TeamDeskAvailableNotAvailableActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskAvailableNotAvailableKey)]
-        private int m_TeamDeskAvailableNotAvailableKey = 95; //Keys.NumPad5
+        private int m_TeamDeskAvailableNotAvailableKey = (int)Key.F6;
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskAvailableNotAvailableModifiers)]
-        private int m_TeamDeskAvailableNotAvailableModifiers = 0; //SHIFT ALT CTRL
+        private int m_TeamDeskAvailableNotAvailableModifiers = (int)ModifierKeys.None;
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskWrapUpActive)]
         private bool m_TeamDeskWrapUpActive = false;
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskWrapUpKey)]
-        private int m_TeamDeskWrapUpKey = 96; //Keys.Numpad8
+        private int m_TeamDeskWrapUpKey = (int)Key.F7;
 
         [ATRegistryUnit(CHotkeys.Constants.TeamDeskWrapUpModifiers)]
-        private int m_TeamDeskWrapUpModifiers = 0; //SHIFT ALT CTRL
+        private int m_TeamDeskWrapUpModifiers = (int)ModifierKeys.None;
 
         #endregion Variables
 
