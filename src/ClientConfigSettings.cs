@@ -205,8 +205,8 @@ namespace CALBEREL.Atlas.ClientConfig
         }
 
         /// <summary>
-        /// Commander defaults. ChatBehaviour starts at 9 and NotificationSound starts empty rather
-        /// than null.
+        /// Commander defaults. ChatBehaviour starts at InheritFromAdministration and NotificationSound
+        /// starts empty rather than null.
         /// </summary>
         public class SettingsCommander
         {
@@ -220,7 +220,7 @@ namespace CALBEREL.Atlas.ClientConfig
                 ReplaceOSPhoneDialer = true;
                 ShowToastOnPhoneCall = true;
                 // ChatBehaviour is a plain int, so nothing here limits which values are accepted.
-                ChatBehaviour = 9;
+                ChatBehaviour = (int)ATChatBehaviourEnum.InheritFromAdministration;
                 NotificationSound = string.Empty;
             }
 
