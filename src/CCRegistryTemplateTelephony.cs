@@ -203,7 +203,7 @@ namespace CALBEREL.Atlas.ClientConfig
             ArchiveJournalInterval = m_ArchiveJournalInterval;
             ConferencingEnabled = m_ConferencingEnabled;
             // An unparsable or missing gateway string becomes the empty guid instead of throwing.
-            ConferencingSIPGateway = ATGuid.TryParse(m_ConferencingSIPGateway, out ATGuid l_temp) ? l_temp : ATGuid.EmptyGuid();
+            ConferencingSIPGateway = ATGuid.TryParse(m_ConferencingSIPGateway, out ATGuid l_gateway) ? l_gateway : ATGuid.EmptyGuid();
             // An unknown or missing integration type falls back to SIP, which is also the
             // constructor default. Enum.TryParse is case-sensitive here.
             IntegrationType = Enum.TryParse(m_IntegrationType, out ATTemplateIntegrationTypes l_integration) ? l_integration : ATTemplateIntegrationTypes.SIP;
@@ -212,9 +212,9 @@ namespace CALBEREL.Atlas.ClientConfig
             NotificationDeactivatedForInternalCalls = m_NotificationDeactivatedForInternalCalls;
             TurnServerEnabled = m_turnServerEnabled;
             // A turn server string that fails to parse falls back to the empty guid.
-            if (ATGuid.TryParse(m_turnServer, out ATGuid l_ts))
+            if (ATGuid.TryParse(m_turnServer, out ATGuid l_turnServer))
             {
-                TurnServer = l_ts;
+                TurnServer = l_turnServer;
             }
             else
             {
