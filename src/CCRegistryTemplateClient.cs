@@ -1217,17 +1217,15 @@ namespace CALBEREL.Atlas.ClientConfig
                     var settings = ATExtendedSettingsFactory.ConvertExtendedSettings(this.Misc.ExtendedSettingsSerialization);
                     foreach (var setting in ATExtendedSettingsFactory.ConvertExtendedSettings(settings))
                     {
-                        var key = setting.Key;
-                        var value = setting.Value;
                         // Empty keys are skipped so that no entry is made under the bare prefix.
-                        if (string.IsNullOrEmpty(key)) continue;
+                        if (string.IsNullOrEmpty(setting.Key)) continue;
 
                         // Each key is written twice, as given and in lower case, so that lookups
                         // by either spelling succeed. For example, "Foo/Bar" yields "ct/Foo/Bar"
                         // and "ct/foo/bar". When the key is already lower case, both writes hit
                         // the same entry.
-                        a_configuration[a_prefix + key] = value;
-                        a_configuration[a_prefix + key.ToLower()] = value;
+                        a_configuration[a_prefix + setting.Key] = setting.Value;
+                        a_configuration[a_prefix + setting.Key.ToLower()] = setting.Value;
                     }
                 }
                 catch { }
