@@ -92,7 +92,7 @@ namespace CALBEREL.Atlas.ClientConfig
         private static readonly ATIndexedReaderWriterLockSlim s_lock = new ATIndexedReaderWriterLockSlim();
 
         /// <summary>
-        /// Copy instance values from current instance into client configuration
+        /// Copy the registry fields that were read into the properties
         /// </summary>
         private void AfterDBRead()
         {
@@ -106,7 +106,7 @@ namespace CALBEREL.Atlas.ClientConfig
         }
 
         /// <summary>
-        /// Copy client configuration into instance values
+        /// Copy the properties into the registry fields that are written
         /// </summary>
         private void BeforeDBWrite()
         {
