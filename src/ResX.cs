@@ -1,5 +1,4 @@
 using CALBEREL.Atlas.Resource;
-using System.Text;
 
 namespace CALBEREL.Atlas.ClientConfig
 {
